@@ -31,7 +31,7 @@ namespace BugReport
             if (string.IsNullOrEmpty(clog))
                 return;
 
-            // Failures on the post (exception from Wait) propagate and skip the delete, so the
+            // Failures on the post or an error status propagate and skip the delete, so the
             // copy remains.
             HttpClient client = new HttpClient();
             JObject json = new JObject();
@@ -39,9 +39,7 @@ namespace BugReport
             json["level"] = "0";
             json["name"] = "not";
             json["data"] = clog;
-            client.PostAsync("http://api.logreport.example/api/LogReport", new StringContent(json.ToString(), Encoding.UTF8, "application/json")).Wait();
-            // Runs after Wait returns even on a non-success HTTP status, since the response is not
-            // checked.
+            client.PostAsync("http://api.logreport.example/api/LogReport", new StringContent(json.ToString(), Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
             System.IO.File.Delete(clogpath + ".bak");
         }
     }
